@@ -24,6 +24,7 @@ public class AndrToJava : MonoBehaviour
         // Kept across scene loads. Instance stays null until this Start has run.
         DontDestroyOnLoad(this);
         Instance = this;
+        OnAdRewarded += delegate { giveRewards(); };
     }
 
     public void quitGame()
@@ -46,7 +47,7 @@ public class AndrToJava : MonoBehaviour
     public void rewardVedioCab(string msg)
     {
         Debug.Log("rewardVedioCab");
-        // OnAdRewarded needs a handler attached before this runs. msg is not used.
+        // Start attaches giveRewards to OnAdRewarded. msg is not used.
         this.OnAdRewarded(this, null);
     }
 

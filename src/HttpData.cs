@@ -6,7 +6,7 @@ using System.Security.Cryptography;
 
 public class HttpData : MonoBehaviour
 {
-    string giftSwitchUrl = "http://203.0.113.5/user/giftSwitch";
+    public string giftSwitchUrl = "http://203.0.113.5/user/giftSwitch";
     /// <summary>
     /// Posts each time the component is enabled. The raw response body then becomes giftSwitch on
     /// AndrToJava on the same GameObject.
@@ -41,9 +41,7 @@ public class HttpData : MonoBehaviour
 
     public string GetTimeStamp()
     {
-        // Uses local DateTime.Now, so the seconds since 1970 are shifted by the device's UTC
-        // offset.
-        return Convert.ToInt64((DateTime.Now - new System.DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
+        return Convert.ToInt64((DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
     }
 
     public string GetMD5(string myString)

@@ -57,6 +57,7 @@ public class heliwingsCollider : MonoBehaviour
                 GameObject.Find("Sounds").SetActive(false);
 
                 PlayerPrefs.SetInt("DHO", 1);
+                gameOverPending = true;
             }
         }
     }
