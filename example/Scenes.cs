@@ -49,6 +49,8 @@ public static class Scenes
             {
                 menu.lockArray = Enumerable.Range(0, 17).Select(i => new GameObject("lock" + i)).ToArray();
                 menu.LoadingScrn = Make<loadingScript>("LoadingScrn").gameObject;
+                foreach (var screen in new[] { menu.ModeScreen, menu.SelectionScreen, menu.normal, menu.challenge, menu.Options, menu.ratePop, menu.ModeInfoPanel })
+                    screen.SetActive(false);
             });
             return;
         }
@@ -77,8 +79,9 @@ public static class Scenes
             ui.RewindObj = new[] { car.GetComponent<RewindObjectsTimeKeeper>() };
             ui.RewindRigidBody = new[] { car.GetComponent<Rigidbody>(), heli.GetComponent<Rigidbody>() };
             ui.timer = 120;
+            foreach (var panel in new[] { ui.pausePanel, ui.GameOverPanel, ui.CompletePanel }) panel.SetActive(false);
         });
-        Make<finalParkingCode>("Parking");
+        Make<finalParkingCode>("Parking", spot => spot.parkingsign.SetActive(false));
     }
 
     public static GameObject Child(GameObject parent, string name)
