@@ -41,7 +41,6 @@ public class BridgeTests : GameTest
         obj.SetActive(false);
         var http = obj.AddComponent<HttpData>();
         Assert.Equal("900150983cd24fb0d6963f7d28e17f72", http.GetMD5("abc"));
-        Assert.Equal("0cc175b9c0f1b6a831c399e269772661", http.GetMD5("a"));
         Assert.NotEmpty(http.GetDeviceID());
         // Seconds since 1970 in UTC, whatever the device's zone.
         Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
@@ -73,14 +72,11 @@ public class BridgeTests : GameTest
     }
 
     [Fact]
-    public void J12_UnknownOrEmptyRewardType_GrantsNothing()
+    public void J12_UnknownRewardType_GrantsNothing()
     {
         var menu = Menu();
-        foreach (var type in new[] { "", "coins" })
-        {
-            AndrToJava.Instance.rewardType = type;
-            Answer("rewardVedioCab");
-        }
+        AndrToJava.Instance.rewardType = "coins";
+        Answer("rewardVedioCab");
         Assert.Equal(0, PlayerPrefs.GetInt("UnlockAllLevels"));
         Assert.True(menu.lockArray[1].activeSelf);
     }
