@@ -73,12 +73,7 @@ namespace UnityEngine
         public bool enabled
         {
             get => on;
-            set
-            {
-                var was = Engine.Running(gameObject);
-                on = value;
-                Engine.Changed(gameObject, was);
-            }
+            set => Engine.Change(gameObject, () => on = value);
         }
         public bool isActiveAndEnabled => on && !destroyed && gameObject.activeInHierarchy;
 
@@ -122,12 +117,7 @@ namespace UnityEngine
             all.Add(this);
         }
 
-        public void SetActive(bool value)
-        {
-            var was = Engine.Running(this);
-            active = value;
-            Engine.Changed(this, was);
-        }
+        public void SetActive(bool value) => Engine.Change(this, () => active = value);
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
@@ -142,10 +132,8 @@ namespace UnityEngine
 
         internal Component Attach(Component c)
         {
-            var was = Engine.Running(this);
             c.gameObject = this;
-            components.Add(c);
-            Engine.Changed(this, was);
+            Engine.Change(this, () => components.Add(c));
             return c;
         }
 
@@ -230,9 +218,12 @@ namespace UnityEngine
         static IEnumerable<Behaviour> Behaviours(GameObject g) => g.Tree().SelectMany(o => o.components).OfType<Behaviour>();
         internal static List<Behaviour> Running(GameObject g) => Behaviours(g).Where(b => b.isActiveAndEnabled).ToList();
 
-        // Awake on first activation, then OnEnable or OnDisable where a behaviour's state changed.
-        internal static void Changed(GameObject g, List<Behaviour> was)
+        // Makes the change, then calls Awake on first activation, and OnEnable or OnDisable where a
+        // behaviour's state changed.
+        internal static void Change(GameObject g, Action change)
         {
+            var was = Running(g);
+            change();
             foreach (var b in Behaviours(g).ToList())
             {
                 if (b.destroyed) continue;
