@@ -79,8 +79,9 @@ public class RewindObjectsTimeKeeper : MonoBehaviour
 	}
 	public void RewindPlayClick()
 	{
-		// Resetting, unpausing and clearing rewindBool lets Update resume recording.
-		this.indexVal = 0;
+		// Putting indexVal back in step with the recorded frames, unpausing and clearing rewindBool
+		// lets Update resume recording.
+		this.indexVal = this.positions.Count;
 		if (Time.timeScale == 0f)
 		{
 			Time.timeScale = 1f;

@@ -197,13 +197,20 @@ public class LevelTests : GameTest
     public void J25_Recording_KeepsAtMostThreeHundredFrames()
     {
         var keeper = Level().RewindObj[0];
-        Host.Frame(400);
+        for (int i = 1; i <= 450; i++)
+        {
+            keeper.transform.position = new Vector3(i, 0, 0);
+            Host.Frame();
+        }
         Assert.Equal(300, keeper.indexVal);
         Assert.True(RewindObjectsTimeKeeper.IndexIcrementBool);
-        keeper.indexVal = 5;
+        // Rewinding with the slider at its end: nothing is recorded, the latest frame comes back.
+        keeper.transform.position = Vector3.zero;
         OnTenter1.rewindBool = true;
-        Host.Frame();
-        Assert.Equal(5, keeper.indexVal);
+        Host.Frame(2);
+        Assert.Equal(298, keeper.indexVal);
+        keeper.Draging();
+        Assert.Equal(450, keeper.transform.position.x);
     }
 
     [Fact]
