@@ -135,14 +135,15 @@ public class AmbulanceLights : MonoBehaviour {
     {
         if (PlayerPrefs.GetInt("allowgears") == 1)
         {
-            // GameObject.Find returns only active objects, so these must be active when this runs
-            // or the fields become null.
-            light1 = GameObject.Find("AMBULANCE 06 (1)/Chassis/True");
-            light2 = GameObject.Find("AMBULANCE 06 (1)/Chassis/True (1)");
-            light3 = GameObject.Find("AMBULANCE 06 (1)/Chassis/True (2)");
-            light4 = GameObject.Find("AMBULANCE 06 (1)/Chassis/True (3)");
-            light5 = GameObject.Find("AMBULANCE 06 (1)/Chassis/False");
-            light6 = GameObject.Find("AMBULANCE 06 (1)/Chassis/False (1)");
+            // Transform.Find also sees inactive children, so the lights the blink has switched off
+            // are found too.
+            Transform chassis = GameObject.Find("AMBULANCE 06 (1)/Chassis").transform;
+            light1 = chassis.Find("True").gameObject;
+            light2 = chassis.Find("True (1)").gameObject;
+            light3 = chassis.Find("True (2)").gameObject;
+            light4 = chassis.Find("True (3)").gameObject;
+            light5 = chassis.Find("False").gameObject;
+            light6 = chassis.Find("False (1)").gameObject;
         }
     }
 

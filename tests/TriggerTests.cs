@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -148,8 +149,11 @@ public class TriggerTests : GameTest
     public void J31_Landing_HandsOverToTheAmbulance()
     {
         var ui = Level();
+        PlayerPrefs.SetInt("allowgears", 1);
         var lights = Lights();
         var landing = Landing();
+        var chassis = Scenes.Child(landing.Ambulance, "Chassis");
+        var second = new[] { "True", "True (1)", "True (2)", "True (3)", "False", "False (1)" }.Select(n => Scenes.Child(chassis, n)).ToArray();
         Host.Frame();
         var heli = Body("Heli", landing.heli);
         landing.gameObject.SendMessage("OnTriggerEnter", heli);
@@ -158,7 +162,9 @@ public class TriggerTests : GameTest
         Assert.Same(landing.Ambulance.transform, landing.camObj.playerCar);
         Assert.True(!ui.timerBool && landing.AmbulanceSideCam.activeSelf && landing.ALD.GetBool("LDO") && !landing.MainCamera.activeSelf);
         Assert.Same(landing.Ambulance.GetComponent<RCCCarControllerV2>(), lights.carObj);
+        // With manual gears the blinks go on with the second ambulance's lights, off ones included.
         Host.Run(5);
+        Assert.Equal(second, new[] { lights.light1, lights.light2, lights.light3, lights.light4, lights.light5, lights.light6 });
         Assert.True(ui.timerBool && landing.CameraButton.activeSelf && landing.ALD.GetBool("LDC") && landing.MainCamera.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("AMB2"));
         Host.Run(1);
@@ -290,17 +296,12 @@ public class TriggerTests : GameTest
     }
 
     [Fact]
-    public void J36_AmbulanceLights_AutoCapsSpeedAndFindsSecondLights()
+    public void J36_AmbulanceLights_AutoCapsSpeed()
     {
         Level();
         var lights = Lights();
         Host.Frame();
         Assert.Equal(50, lights.carObj.maxspeed);
         Assert.False(lights.Gear_btns.activeSelf);
-        var second = Scenes.Child(Scenes.Child(new GameObject("AMBULANCE 06 (1)"), "Chassis"), "False (1)");
-        lights.Manual_Gears();
-        lights.ChangeLights();
-        Assert.Same(second, lights.light6);
-        Assert.Null(lights.light1);
     }
 }

@@ -178,6 +178,14 @@ namespace UnityEngine
             set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
+        // Finds a child by name, active or not; "B/C" walks down the children by name.
+        public Transform Find(string n)
+        {
+            Transform found = this;
+            foreach (var name in n.Split('/')) found = found?.children.FirstOrDefault(t => t.gameObject.name == name);
+            return found;
+        }
+
         public void Translate(Vector3 translation) => position += rotation * translation;
         public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position);
 
