@@ -16,15 +16,15 @@ public class Buttons : MonoBehaviour {
 	bool hideFlag = true;
 
 	/// <summary>
-	/// Read once when the component is created, so resizing or rotating the screen doesn't move the
-	/// buttons.
+	/// Read once in Start, so resizing or rotating the screen doesn't move the buttons.
 	/// </summary>
-	float screenWidth = Screen.width;
-	float screenHeight = Screen.height;
+	float screenWidth;
+	float screenHeight;
 
 	// Use this for initialization
 	void Start () {
-	
+		screenWidth = Screen.width;
+		screenHeight = Screen.height;
 	}
 	
 	// Update is called once per frame

@@ -127,7 +127,11 @@ namespace UnityEngine
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(r.type) == null) AddComponent(r.type);
-            return Attach((Component)Activator.CreateInstance(type));
+            Component c;
+            Engine.constructing = true;
+            try { c = (Component)Activator.CreateInstance(type); }
+            finally { Engine.constructing = false; }
+            return Attach(c);
         }
 
         internal Component Attach(Component c)
@@ -222,6 +226,7 @@ namespace UnityEngine
         internal static List<GameObject> doomed = new List<GameObject>();
         internal static double now;
         internal static int frame;
+        internal static bool constructing;
 
         static IEnumerable<Behaviour> Behaviours(GameObject g) => g.Tree().SelectMany(o => o.components).OfType<Behaviour>();
         internal static List<Behaviour> Running(GameObject g) => Behaviours(g).Where(b => b.isActiveAndEnabled).ToList();

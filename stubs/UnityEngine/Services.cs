@@ -87,8 +87,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width => Host.ScreenWidth;
-        public static int height => Host.ScreenHeight;
+        // As in Unity, a component's constructor or field initializer may not ask for the screen.
+        public static int width => Engine.constructing ? throw new InvalidOperationException("get_width is not allowed to be called from a MonoBehaviour constructor") : Host.ScreenWidth;
+        public static int height => Engine.constructing ? throw new InvalidOperationException("get_height is not allowed to be called from a MonoBehaviour constructor") : Host.ScreenHeight;
     }
 
     public class WaitForSeconds
