@@ -411,6 +411,7 @@ public class GamePlayUI : MonoBehaviour {
             }
         pausePanel.SetActive(false);
         Time.timeScale = 1;
+		AudioListener.volume = 1;
 		Debug.Log ("here");
         StartCoroutine(HideBanner_Func());
         bannerShown = false;
@@ -446,6 +447,7 @@ public class GamePlayUI : MonoBehaviour {
         pausePanel.SetActive(false);
 		Debug.Log ("here");
         Time.timeScale = 1;
+		AudioListener.volume = 1;
         StartCoroutine(HideBanner_Func());
         bannerShown = false;
     }
@@ -479,6 +481,7 @@ public class GamePlayUI : MonoBehaviour {
             }
         pausePanel.SetActive(false);
         Time.timeScale = 1;
+		AudioListener.volume = 1;
 		Debug.Log ("here");
         StartCoroutine(HideBanner_Func());
         bannerShown = false;

@@ -138,7 +138,7 @@ public class LevelTests : GameTest
         ui.Pause();
         ui.Steering();
         Assert.Equal(("S", "S", "S"), (Car.control, second.control, heli.control));
-        Assert.True(Car.steeringShown && second.steeringShown && !ui.pausePanel.activeSelf && Time.timeScale == 1);
+        Assert.True(Car.steeringShown && second.steeringShown && !ui.pausePanel.activeSelf && Time.timeScale == 1 && AudioListener.volume == 1);
         ui.Tilt();
         Assert.Equal((0, 1, 0), (PlayerPrefs.GetInt("S"), PlayerPrefs.GetInt("T"), PlayerPrefs.GetInt("B")));
         Assert.Equal(("T", "T"), (Car.control, heli.control));
