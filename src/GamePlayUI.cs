@@ -139,8 +139,8 @@ public class GamePlayUI : MonoBehaviour {
         msecs = (int)(((int)(timer * 100)) % 100);
         txt.GetComponent<Text>().text = string.Format("{0:00}:{1:00}", mins, secs);
         
-        // timerfunbool makes the timeout fire once. If the +30 s reward was already used, the next
-        // timeout goes straight to GameOver.
+        // timerfunbool makes each timeout fire once; the +30 s reward arms it again. If that reward
+        // was already used, the next timeout goes straight to GameOver.
         if (timer <= 0 && timerfunbool ==true)
         {
            timerfunbool = false;
