@@ -188,7 +188,11 @@ public class GamePlayUI : MonoBehaviour {
 		// Restore timeScale before Invoke, since Invoke counts scaled time and would never fire at
 		// 0.
 		Time.timeScale = 1;
-        AudioListener.pause = false;
+        // Scene 4 keeps its audio paused until timer_Start starts the clock.
+        if (timerBool)
+        {
+            AudioListener.pause = false;
+        }
         RewindSliderBtn.SetActive(false);
 		RewindPlayBtn.SetActive(false);
 		Invoke ("DElayPlay",1.5f);

@@ -29,7 +29,7 @@ public class LevelTests : GameTest
     public void J16_SceneFour_WaitsForTimerStart()
     {
         var ui = Level("Level3");
-        Host.Frame();
+        Host.Run(2);
         Assert.True(AudioListener.pause);
         Assert.Equal(120, ui.timer);
         ui.timer_Start();
