@@ -77,7 +77,7 @@ public class finalParkingCode : MonoBehaviour
         {
             parkedTimer += Time.deltaTime;
             // Past 2 seconds, the chosen branch runs again on every frame until the vehicle leaves
-            // the spot.
+            // the spot; the level completes only once.
             if (parkedTimer > 2)
             {
 
@@ -88,6 +88,7 @@ public class finalParkingCode : MonoBehaviour
                     if (canCompleteLevel)
                     {
                         GameObject.Find("Canvas").GetComponent<GamePlayUI>().levComp();
+                        canCompleteLevel = false;
                     }
                 }
                 else if (isNextHospital && !isHeli)

@@ -33,6 +33,8 @@ public class TriggerTests : GameTest
         Host.Run(0.2f);
         Assert.True(ui.CompletePanel.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("1"));
+        Host.Run(1);
+        Assert.Single(Host.Analytics, e => e == "level_complete_1");
     }
 
     [Fact]
