@@ -61,9 +61,6 @@ public class GamePlayUI : MonoBehaviour {
 		SaveLastPos = true;
 		PlayerPrefs.SetInt("AMB2",0);
 
-        // Puts the slider at its end, clears any rewind request and unfreezes the rigidbodies 1.5
-        // s later.
-        GamePlayUI.Instance.RewindPlayClick();
 		Scene CurrentScene = SceneManager.GetActiveScene();
 		// Scene 4 starts with audio paused and the clock stopped until timer_Start runs.
 		if(CurrentScene.buildIndex==4)
@@ -72,6 +69,9 @@ public class GamePlayUI : MonoBehaviour {
 			timerBool = false;
 		}
         AudioListener.volume = 1;
+        // Puts the slider at its end, clears any rewind request and unfreezes the rigidbodies 1.5
+        // s later.
+        GamePlayUI.Instance.RewindPlayClick();
         StartCoroutine(HideBanner_Func());
         bannerShown = false;
         int levelN=SceneManager.GetActiveScene().buildIndex - 1;
