@@ -34,7 +34,7 @@ public static class Program
         for (int i = 0; i < 4; i++) parking.SendMessage("FinalParking");
         Host.Run(2.1f);
         Console.WriteLine("Level complete: panel " + GamePlayUI.Instance.CompletePanel.activeSelf + ", key \"1\" = " +
-            PlayerPrefs.GetInt("1") + ", analytics " + string.Join(" ", Host.Analytics.Distinct()));
+            PlayerPrefs.GetInt("1") + ", analytics " + string.Join(" ", Host.Analytics));
 
         GamePlayUI.Instance.MainMenu();
         Host.Frame(2);
