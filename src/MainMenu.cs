@@ -17,11 +17,11 @@ public class MainMenu : MonoBehaviour {
 	public GameObject Mmenu,ModeScreen,SelectionScreen,normal,challenge;
 	public RectTransform steering, tilt, buttons;
 	public GameObject Options, vibOn, vibOff;
-	bool dj;
+	bool vibEnabled;
 	public GameObject volon, voloff;
-	bool dk;
+	bool volEnabled;
 	public GameObject Blue1,Blue2,Blue3,Blue4,Blue5,Dark1,Dark2,Dark3,Dark4,Dark5;
-	int dl;
+	int sensitivityLevel;
 	public GameObject[] lockArray;
 	public AudioSource music;
 	public GameObject auto_tick,manual_tick;
@@ -29,7 +29,7 @@ public class MainMenu : MonoBehaviour {
 	public GameObject LoadingScrn;
 	public GameObject ModeInfoPanel;
 
-	AdsCallerManager cd;
+	AdsCallerManager ad_caller;
 	public GameObject ratePop;
 
 
@@ -41,9 +41,9 @@ public class MainMenu : MonoBehaviour {
 
 		Instance = this;
 		
-		cd = (AdsCallerManager)FindObjectOfType(typeof(AdsCallerManager));
-		if (cd != null) {
-			cd.HideBanner();
+		ad_caller = (AdsCallerManager)FindObjectOfType(typeof(AdsCallerManager));
+		if (ad_caller != null) {
+			ad_caller.HideBanner();
 		}
 		// The coroutine hides the banner again every three seconds. It runs until OnDisable stops
 		// all coroutines.
@@ -100,30 +100,30 @@ public class MainMenu : MonoBehaviour {
 			PlayerPrefs.SetInt ("OT", 1);
 			PlayerPrefs.SetInt ("B", 1);
 		}
-		dl = PlayerPrefs.GetInt ("SC");
+		sensitivityLevel = PlayerPrefs.GetInt ("SC");
 
 
 		// Any stored value other than 1 is written back as 0, so the flag is always 0 or 1
 		// afterwards.
 		if (PlayerPrefs.GetInt ("vib") == 1) {
-			dj = true;
+			vibEnabled = true;
 			vibOn.SetActive (true);
 			vibOff.SetActive (false);
 			PlayerPrefs.SetInt ("vib", 1);
 		} else {
-			dj = false;
+			vibEnabled = false;
 			vibOn.SetActive (false);
 			vibOff.SetActive (true);
 			PlayerPrefs.SetInt ("vib", 0);
 		}
 		if (PlayerPrefs.GetInt ("vol") == 1) {
-			dk = true;
+			volEnabled = true;
 			volon.SetActive (true);
 			voloff.SetActive (false);
 			PlayerPrefs.SetInt ("vol", 1);
 			AudioListener.pause = false;
 		} else {
-			dk = false;
+			volEnabled = false;
 			volon.SetActive (false);
 			voloff.SetActive (true);
 			PlayerPrefs.SetInt ("vol", 0);
@@ -287,8 +287,8 @@ public class MainMenu : MonoBehaviour {
 	public void options(){
 		Options.SetActive (true);
 		Mmenu.SetActive (false);
-		// dl holds 1 to 5. Any other value leaves every highlight as it was.
-		if (dl == 1) {
+		// sensitivityLevel holds 1 to 5. Any other value leaves every highlight as it was.
+		if (sensitivityLevel == 1) {
 			Blue1.SetActive (true);
 			Blue2.SetActive (false);
 			Blue3.SetActive (false);
@@ -299,7 +299,7 @@ public class MainMenu : MonoBehaviour {
 			Dark3.SetActive (false);
 			Dark4.SetActive (false);
 			Dark5.SetActive (false);
-		} else if (dl == 2) {
+		} else if (sensitivityLevel == 2) {
 			Blue1.SetActive (false);
 			Blue2.SetActive (true);
 			Blue3.SetActive (false);
@@ -310,7 +310,7 @@ public class MainMenu : MonoBehaviour {
 			Dark3.SetActive (false);
 			Dark4.SetActive (false);
 			Dark5.SetActive (false);
-		} else if (dl == 3) {
+		} else if (sensitivityLevel == 3) {
 			Blue1.SetActive (false);
 			Blue2.SetActive (false);
 			Blue3.SetActive (true);
@@ -321,7 +321,7 @@ public class MainMenu : MonoBehaviour {
 			Dark3.SetActive (true);
 			Dark4.SetActive (false);
 			Dark5.SetActive (false);
-		} else if (dl == 4) {
+		} else if (sensitivityLevel == 4) {
 			Blue1.SetActive (false);
 			Blue2.SetActive (false);
 			Blue3.SetActive (false);
@@ -332,7 +332,7 @@ public class MainMenu : MonoBehaviour {
 			Dark3.SetActive (false);
 			Dark4.SetActive (true);
 			Dark5.SetActive (false);
-		} else if (dl == 5) {
+		} else if (sensitivityLevel == 5) {
 			Blue1.SetActive (false);
 			Blue2.SetActive (false);
 			Blue3.SetActive (false);
@@ -401,14 +401,14 @@ public class MainMenu : MonoBehaviour {
 
 	public void vibration(){
 		// Flips the setting and stores it as 1 or 0 under "vib".
-		dj = !dj;
-		if (dj) {
-			dj = true;
+		vibEnabled = !vibEnabled;
+		if (vibEnabled) {
+			vibEnabled = true;
 			vibOn.SetActive (true);
 			vibOff.SetActive (false);
 			PlayerPrefs.SetInt ("vib", 1);
 		} else {
-			dj = false;
+			vibEnabled = false;
 			vibOn.SetActive (false);
 			vibOff.SetActive (true);
 			PlayerPrefs.SetInt ("vib", 0);
@@ -417,15 +417,15 @@ public class MainMenu : MonoBehaviour {
 
 
 	public void Volume(){
-		dk = !dk;
-		if (dk) {
-			dk = true;
+		volEnabled = !volEnabled;
+		if (volEnabled) {
+			volEnabled = true;
 			volon.SetActive (true);
 			voloff.SetActive (false);
 			PlayerPrefs.SetInt ("vol", 1);
 			AudioListener.pause = false;
 		} else {
-			dk = false;
+			volEnabled = false;
 			volon.SetActive (false);
 			voloff.SetActive (true);
 			PlayerPrefs.SetInt ("vol", 0);
@@ -435,11 +435,11 @@ public class MainMenu : MonoBehaviour {
 
 	public void Sensitivity(){
 		// Cycles 1 to 5 and wraps, so 5 goes to 1. A value of 0 also becomes 1.
-		dl++;
-		if (dl > 5 ) {
-			dl = 1;
+		sensitivityLevel++;
+		if (sensitivityLevel > 5 ) {
+			sensitivityLevel = 1;
 		}
-		if (dl == 1) {
+		if (sensitivityLevel == 1) {
 			Blue1.SetActive (true);
 			Blue2.SetActive (false);
 			Blue3.SetActive (false);
@@ -450,8 +450,8 @@ public class MainMenu : MonoBehaviour {
 			Dark3.SetActive (false);
 			Dark4.SetActive (false);
 			Dark5.SetActive (false);
-			PlayerPrefs.SetInt ("SC", dl);
-		} else if (dl == 2) {
+			PlayerPrefs.SetInt ("SC", sensitivityLevel);
+		} else if (sensitivityLevel == 2) {
 			Blue1.SetActive (false);
 			Blue2.SetActive (true);
 			Blue3.SetActive (false);
@@ -462,8 +462,8 @@ public class MainMenu : MonoBehaviour {
 			Dark3.SetActive (false);
 			Dark4.SetActive (false);
 			Dark5.SetActive (false);
-			PlayerPrefs.SetInt ("SC", dl);
-		} else if (dl == 3) {
+			PlayerPrefs.SetInt ("SC", sensitivityLevel);
+		} else if (sensitivityLevel == 3) {
 			Blue1.SetActive (false);
 			Blue2.SetActive (false);
 			Blue3.SetActive (true);
@@ -474,8 +474,8 @@ public class MainMenu : MonoBehaviour {
 			Dark3.SetActive (true);
 			Dark4.SetActive (false);
 			Dark5.SetActive (false);
-			PlayerPrefs.SetInt ("SC", dl);
-		} else if (dl == 4) {
+			PlayerPrefs.SetInt ("SC", sensitivityLevel);
+		} else if (sensitivityLevel == 4) {
 			Blue1.SetActive (false);
 			Blue2.SetActive (false);
 			Blue3.SetActive (false);
@@ -486,8 +486,8 @@ public class MainMenu : MonoBehaviour {
 			Dark3.SetActive (false);
 			Dark4.SetActive (true);
 			Dark5.SetActive (false);
-			PlayerPrefs.SetInt ("SC", dl);
-	} else if (dl == 5) {
+			PlayerPrefs.SetInt ("SC", sensitivityLevel);
+	} else if (sensitivityLevel == 5) {
 			Blue1.SetActive (false);
 			Blue2.SetActive (false);
 			Blue3.SetActive (false);
@@ -498,7 +498,7 @@ public class MainMenu : MonoBehaviour {
 			Dark3.SetActive (false);
 			Dark4.SetActive (false);
 			Dark5.SetActive (true);
-			PlayerPrefs.SetInt ("SC", dl);
+			PlayerPrefs.SetInt ("SC", sensitivityLevel);
 		}
 
 	}
@@ -540,8 +540,8 @@ public class MainMenu : MonoBehaviour {
 
 	IEnumerator hideSimplebanner()
 	{
-		if (cd != null) {
-			cd.HideBanner ();
+		if (ad_caller != null) {
+			ad_caller.HideBanner ();
 		}
 		yield return new WaitForSeconds(3f);
 		// Each pass starts the next one only after its own wait, so a single loop runs at a time.
