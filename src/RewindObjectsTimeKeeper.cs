@@ -18,19 +18,19 @@ public class RewindObjectsTimeKeeper : MonoBehaviour
 	private void Start()
 	{
 		GamplayScript = FindObjectOfType<GamePlayUI>();
-		this.maxFrames = 300;
-		this.body = base.GetComponent<Rigidbody>();
-		this.indexVal = 0;
-		RewindObjectsTimeKeeper.IndexIcrementBool = false;
-		this.RewindPlayClick();
+		maxFrames = 300;
+		body = GetComponent<Rigidbody>();
+		indexVal = 0;
+		IndexIcrementBool = false;
+		RewindPlayClick();
 		// Invoke finds the method by its name, so renaming RewindPlayClick breaks this second
 		// reset after 1.5 seconds.
-		base.Invoke("RewindPlayClick", 1.5f);
+		Invoke("RewindPlayClick", 1.5f);
 	}
 	public void Draging()
 	{
-		this.isRewinding = true;
-		this.Rewind();
+		isRewinding = true;
+		Rewind();
 	}
 	private void Update()
 	{
@@ -40,54 +40,54 @@ public class RewindObjectsTimeKeeper : MonoBehaviour
 		{
 			return;
 		}
-		if (this.elapsedTime < (float)this.maxElapsedTime)
+		if (elapsedTime < maxElapsedTime)
 		{
-			this.elapsedTime += Time.deltaTime;
+			elapsedTime += Time.deltaTime;
 		}
-		this.isRewinding = false;
-		if (!this.isRewinding)
+		isRewinding = false;
+		if (!isRewinding)
 		{
-			this.positions.Add(base.transform.localPosition);
-			this.rotations.Add(base.transform.localEulerAngles);
-			this.velocities.Add(this.body.velocity);
-			if (this.indexVal < this.maxFrames)
+			positions.Add(transform.localPosition);
+			rotations.Add(transform.localEulerAngles);
+			velocities.Add(body.velocity);
+			if (indexVal < maxFrames)
 			{
-				this.indexVal++;
+				indexVal++;
 			}
-			if (this.indexVal >= this.maxFrames)
+			if (indexVal >= maxFrames)
 			{
-				RewindObjectsTimeKeeper.IndexIcrementBool = true;
+				IndexIcrementBool = true;
 			}
 		}
 		// Once maxFrames is reached, each new frame drops the oldest one, so the three lists keep
 		// the same fixed length.
-		if (this.indexVal >= this.maxFrames && !this.isRewinding)
+		if (indexVal >= maxFrames && !isRewinding)
 		{
-			this.positions.RemoveAt(0);
-			this.rotations.RemoveAt(0);
-			this.velocities.RemoveAt(0);
+			positions.RemoveAt(0);
+			rotations.RemoveAt(0);
+			velocities.RemoveAt(0);
 		}
 	}
 	private void Rewind()
 	{
-		if (this.indexVal > 0)
+		if (indexVal > 0)
 		{
-			base.transform.localPosition = this.positions[this.indexVal];
-			base.transform.localEulerAngles = this.rotations[this.indexVal];
-			this.body.velocity = this.velocities[this.indexVal];
+			transform.localPosition = positions[indexVal];
+			transform.localEulerAngles = rotations[indexVal];
+			body.velocity = velocities[indexVal];
 		}
 	}
 	public void RewindPlayClick()
 	{
 		// Putting indexVal back in step with the recorded frames, unpausing and clearing rewindBool
 		// lets Update resume recording.
-		this.indexVal = this.positions.Count;
+		indexVal = positions.Count;
 		if (Time.timeScale == 0f)
 		{
 			Time.timeScale = 1f;
 		}
 		OnTenter1.rewindBool = false;
-		this.GamplayScript.RewindPlayClick();
-		base.gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
+		GamplayScript.RewindPlayClick();
+		gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
 	}
 }
