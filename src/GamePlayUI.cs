@@ -36,7 +36,7 @@ public class GamePlayUI : MonoBehaviour {
     bool RewindPanelcalled;
 
     public GameObject Loading_panel;
-    Rectanglead_aa add_ref;
+    Rectanglead_aa ad_ref;
     AdsCallerManager ad_caller;
     bool bannerShown;
     bool SetCompleteCall = true;
@@ -44,7 +44,7 @@ public class GamePlayUI : MonoBehaviour {
     void Start () {
 		// Set first, because later in Start this method is reached again through Instance.
 		Instance = this;
-        add_ref =(Rectanglead_aa) FindObjectOfType(typeof(Rectanglead_aa));
+        ad_ref =(Rectanglead_aa) FindObjectOfType(typeof(Rectanglead_aa));
         ad_caller =(AdsCallerManager) FindObjectOfType(typeof(AdsCallerManager));
         Loading_panel.SetActive(true);
         RewindPanel = GameObject.Find ("Canvas/Rewind_Reward_Panel");
@@ -74,7 +74,6 @@ public class GamePlayUI : MonoBehaviour {
         GamePlayUI.Instance.RewindPlayClick();
         StartCoroutine(HideBanner_Func());
         bannerShown = false;
-        int levelN=SceneManager.GetActiveScene().buildIndex - 1;
         AndrToJava.Instance.showInsertAD();
     }
 
@@ -136,7 +135,7 @@ public class GamePlayUI : MonoBehaviour {
         // Example: timer 125.7 gives mins 2, secs 5, msecs 70, shown as "02:05".
         mins = ((int)timer / 60);
         secs = ((int)timer % 60);
-        msecs = (int)(((int)(timer * 100)) % 100);
+        msecs = (int)(timer * 100) % 100;
         txt.GetComponent<Text>().text = string.Format("{0:00}:{1:00}", mins, secs);
         
         // timerfunbool makes each timeout fire once; the +30 s reward arms it again. If that reward
@@ -352,10 +351,9 @@ public class GamePlayUI : MonoBehaviour {
 	Debug.Log(AudioListener.volume + "AudioListener.volume");
         ShowBanner_Func();
         bannerShown = true;
-        int currentScene_1 = SceneManager.GetActiveScene().buildIndex - 1;
-        string m_analyticsLogicEvent = "level_complete_" + currentScene_1.ToString();
+        string m_analyticsLogicEvent = "level_complete_" + currentScene.ToString();
         Dictionary<string, object> parameters = new Dictionary<string, object>();
-        parameters.Add("level_num_", currentScene_1);
+        parameters.Add("level_num_", currentScene);
         Analytics.CustomEvent(m_analyticsLogicEvent, parameters);
         Analytics.CustomEvent("LevelCompleteScreen");
     }    
@@ -538,9 +536,9 @@ public class GamePlayUI : MonoBehaviour {
     }
     public void ShowBanner_Func()
     {
-        if (add_ref != null)
+        if (ad_ref != null)
         {
-            add_ref.RequestBanner();
+            ad_ref.RequestBanner();
         }
     }
     private void OnDisable()
