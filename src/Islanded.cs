@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class Islanded : MonoBehaviour {
 
 	public bool timerBool;
-	float f;
+	float timer;
 	public GameObject heli,Ambulance,FakeAmbulance;
 	public RCCCarCamera camObj;
 	public GameObject checkPoints,HeliArrow,currentPointer,nexPointer,DestinationNext,LandingSign,Canvas1,Canvas2,MainCamera,AmbulanceSideCam,AmbulanceBackCam,Strecher;
@@ -21,7 +21,7 @@ public class Islanded : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	f = 0;
+	timer = 0;
 	MainCamera = GameObject.Find ("Camera");
 	lights = GameObject.Find ("lights");
 }
@@ -30,11 +30,11 @@ public class Islanded : MonoBehaviour {
 	void Update () {
 
 		if (timerBool == true) {
-			f += Time.deltaTime;
+			timer += Time.deltaTime;
 			// These blocks are not exclusive, so every passed threshold runs again each frame.
 			// Later blocks must stay below earlier ones to override them: the camera turned off
 			// here comes back on at 9.5.
-			if (f > 4.5f) {
+			if (timer > 4.5f) {
 				Debug.Log ("timer is land ed is > 4.5");
 				GameObject.Find ("Canvas").GetComponent<GamePlayUI> ().timerBool = false ;
 				MainCamera.SetActive (false);
@@ -63,13 +63,13 @@ public class Islanded : MonoBehaviour {
 				lights.GetComponent<AmbulanceLights> ().ChangeLights();
 
 			}
-			if (f > 6.5f) {
+			if (timer > 6.5f) {
 
 				AmbulanceSideCam.SetActive (false);
 				Strecher.SetActive (true);
 				AmbulanceBackCam.SetActive (true);
 			}
-			if (f > 9.5f) {
+			if (timer > 9.5f) {
 				ALD.SetBool ("LDO", false);
 				ARD.SetBool ("RDO", false);
 				ALD.SetBool ("LDC", true);
@@ -81,7 +81,7 @@ public class Islanded : MonoBehaviour {
 				PlayerPrefs.SetInt ("AMB2", 1);
 
 			}
-			if (f > 10.5f) {
+			if (timer > 10.5f) {
 				Strecher.SetActive (false);
 				// Disabling this component stops Update, which ends the sequence.
 				GetComponent<Islanded> ().enabled = false;
@@ -105,7 +105,7 @@ public class Islanded : MonoBehaviour {
 			LandingSign.SetActive (false);
 			a.gameObject.GetComponent<HelicopterController> ().enabled = true;
 			// Leaving the pad restarts the countdown from zero.
-			f = 0 ;
+			timer = 0 ;
 		}
 	}
 
