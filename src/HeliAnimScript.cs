@@ -43,7 +43,7 @@ public class HeliAnimScript : MonoBehaviour
     /// </summary>
     IEnumerator heliTriger()
     {
-        yield return new WaitForSeconds(1f); ;
+        yield return new WaitForSeconds(1f);
         HeliViewCmera.SetActive(false);
         MainCamera.SetActive(true);
         yield return new WaitForSeconds(2f);
