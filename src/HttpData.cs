@@ -32,7 +32,7 @@ public class HttpData : MonoBehaviour
         if (www.error == null)
         {
             Debug.Log(www.text);
-            this.gameObject.GetComponent<AndrToJava>().giftSwitch = (www.text);
+            this.gameObject.GetComponent<AndrToJava>().giftSwitch = www.text;
             
 
         }
@@ -41,7 +41,7 @@ public class HttpData : MonoBehaviour
 
     public string GetTimeStamp()
     {
-        return Convert.ToInt64((DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
+        return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
     }
 
     public string GetMD5(string myString)
